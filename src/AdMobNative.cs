@@ -63,7 +63,7 @@ public class AdMobNative : MonoBehaviour
             string bodyText = this.nativeAd.GetBodyText();
             string callToActionText = this.nativeAd.GetCallToActionText();
             this.panel.SetActive(true); 
-                NativeUnifiedUI.Instance.UpdateAd(headlineText, images, bodyText, iconTexture, "", nativeAd);
+                NativeUnifiedUI.Instance.UpdateAd(headlineText, images, bodyText, iconTexture, callToActionText, nativeAd);
             
             
         }

@@ -46,7 +46,7 @@ public class NativeAdsMethod : MonoBehaviour
             {
                 
                 appIcon.GetComponent<RawImage>().texture = icon;
-                if (!nativeAd.RegisterIconImageGameObject(callToAction))
+                if (!nativeAd.RegisterIconImageGameObject(appIcon))
                     Debug.Log("RegisterIconImageGameObject Unsuccessfull");
             }
             else {
@@ -66,7 +66,7 @@ public class NativeAdsMethod : MonoBehaviour
             {
                 headlines.GetComponent<Text>().text = headlineText;
 
-                if (!nativeAd.RegisterHeadlineTextGameObject(callToAction))
+                if (!nativeAd.RegisterHeadlineTextGameObject(headlines))
                     Debug.Log("RegisterHeadlineTextGameObject Unsuccessfull");
             }
             string bodytext1 = nativeAd.GetBodyText();
