@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using AudienceNetwork;
 
 /// <summary>
-/// The scene as the editor would hold it: a GameObject for each ad script, the UI objects that its
-/// fields name, and the fields set as the inspector would, with ids that example/ads.txt holds.
+/// The scene as the editor holds it: each ad script on a GameObject, with the UI objects and ids that
+/// the inspector would set.
 /// </summary>
 public class AdsScene
 {

@@ -17,8 +17,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.dead;
         public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object o) => base.Equals(o);
-        public override int GetHashCode() => base.GetHashCode();
 
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj) => Engine.doomed.Add(obj);
