@@ -33,7 +33,7 @@ public static class AdInventory
 
     // Answers on a later frame, after the unit's `delay` in seconds: its ad, or "No fill" for a unit
     // the inventory lacks. Offline, the request never reaches the server.
-    public static void Request(string id, Action<Dictionary<string, string>> loaded, Action<string> failed)
+    internal static void Request(string id, Action<Dictionary<string, string>> loaded, Action<string> failed)
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
@@ -45,11 +45,11 @@ public static class AdInventory
         else Engine.Later(() => failed("No fill"));
     }
 
-    public static void Show(string id)
+    internal static void Show(string id)
     {
         Console.WriteLine("Full-screen ad shown: " + id);
         Shown.Add(id);
     }
 
-    public static Texture2D Texture(string name) => name == null ? null : new Texture2D { name = name };
+    internal static Texture2D Texture(string name) => name == null ? null : new Texture2D { name = name };
 }

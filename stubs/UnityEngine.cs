@@ -200,7 +200,7 @@ namespace UnityEngine
         static float time;
 
         // Runs the action in a frame after this one, once delay seconds have passed.
-        public static void Later(Action action, float delay = 0) => later.Add((time + delay, action));
+        internal static void Later(Action action, float delay = 0) => later.Add((time + delay, action));
 
         public static void Frame(float deltaTime)
         {
