@@ -26,8 +26,9 @@ public static class AdInventory
         foreach (var line in File.ReadAllLines(path))
         {
             var text = line.Trim();
+            var pair = text.Split('=', 2);
             if (text.StartsWith("[")) Units[text.Trim('[', ']')] = unit = new();
-            else if (text.Contains('=')) unit[text.Split('=')[0].Trim()] = text.Substring(text.IndexOf('=') + 1).Trim();
+            else if (pair.Length == 2) unit[pair[0].Trim()] = pair[1].Trim();
         }
     }
 
