@@ -12,6 +12,7 @@ class Program
 {
     static AdsScene scene;
     static int frame;
+    static bool rewarded;
 
     static void Main(string[] args)
     {
@@ -44,9 +45,10 @@ class Program
         {
             Engine.Frame(0.1f);
             frame++;
-            if (scene.rewarded.reward)
+            if (scene.rewarded.reward != rewarded)
             {
-                Console.WriteLine("frame " + frame + ": AdmobManager.reward is true");
+                rewarded = scene.rewarded.reward;
+                Console.WriteLine("frame " + frame + ": AdmobManager.reward is " + rewarded);
             }
         }
         foreach (var panel in new[] { scene.admobNative.panel, scene.nativePieces.nativeObject, overlay, scene.facebookNative.panel })

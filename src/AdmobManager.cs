@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Keeps one rewarded-video loader alive across scenes. `reward` is true only after a rewarded
-/// callback, until the next open, close or load failure.
+/// callback, until the next open.
 /// </summary>
 public class AdmobManager : MonoBehaviour
 {
@@ -87,17 +87,15 @@ public class AdmobManager : MonoBehaviour
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-       
-        reward = false;
+        // The flag is kept: a failed load of the next video takes no reward already earned.
         // Retries at once on every failure, with no delay and no limit.
         RequestRewardBasedVideo();
     }
 
     public void HandleRewardBasedVideoClosed(object sender, System.EventArgs args)
     {
-
-        reward = false;
-        
+        // The reward callback comes before close, so the flag is kept for callers to read after
+        // the video.
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)

@@ -70,29 +70,27 @@ public class JobTests
     }
 
     [Fact]
-    public void RewardedVideoIsShownRewardsUntilClosedAndTheNextIsLoaded()
+    public void RewardedVideoIsShownRewardStaysAfterCloseAndTheNextIsLoaded()
     {
         var r = Start().rewarded;
         Run();
         r.ShowRewardAdd();
-        var rewardedFrames = 0;
-        for (int i = 0; i < 10; i++)
-        {
-            Engine.Frame(0.1f);
-            if (r.reward) rewardedFrames++;
-        }
+        Run(10);
         Assert.Equal(new[] { r.rewardId }, AdInventory.Shown);
-        Assert.Equal(1, rewardedFrames);
+        Assert.True(r.reward);
         Assert.Equal(2, AdInventory.Requests.Count(id => id == r.rewardId));
     }
 
     [Fact]
-    public void FailedRewardedLoadIsRequestedAgain()
+    public void FailedLoadOfTheNextVideoIsRequestedAgainAndKeepsTheReward()
     {
         var r = Start().rewarded;
-        r.rewardId = "missing";
-        Run(3);
-        Assert.Equal(3, AdInventory.Requests.Count(id => id == "missing"));
+        Run();
+        AdInventory.Units.Remove(r.rewardId);
+        r.ShowRewardAdd();
+        Run(4);
+        Assert.True(r.reward);
+        Assert.Equal(4, AdInventory.Requests.Count(id => id == r.rewardId));
     }
 
     [Fact]
