@@ -43,7 +43,11 @@ public class AdmobManager1 : MonoBehaviour {
     {
         
         // A new InterstitialAd is built for each request, and the handlers are attached to that
-        // instance only.
+        // instance only. The previous one is destroyed first.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
         this.interstitial = new InterstitialAd(fullId);
 
         AdRequest request = new AdRequest.Builder().Build();       

@@ -38,7 +38,10 @@ public class FacebookAdManager : MonoBehaviour
     #region Interstitiale
     void RequestInterstitiale()
     {
-       
+        if (this.interstitialAd != null)
+        {
+            this.interstitialAd.Dispose();
+        }
         this.interstitialAd = new InterstitialAd(interstitialId);
         this.interstitialAd.Register(this.gameObject);
         interstitialAd.InterstitialAdDidLoad = delegate ()

@@ -9,15 +9,17 @@ namespace AudienceNetwork
     public class InterstitialAd
     {
         readonly string placementId;
-        bool loaded;
+        bool loaded, disposed;
         public Action InterstitialAdDidLoad;
         public Action<string> InterstitialAdDidFailWithError;
 
         public InterstitialAd(string placementId) { this.placementId = placementId; }
         public void Register(GameObject gameObject) { }
+        public void Dispose() { disposed = true; loaded = false; }
 
+        // A disposed ad's result is dropped.
         public void LoadAd() => AdInventory.Request(placementId,
-            ad => { loaded = true; InterstitialAdDidLoad?.Invoke(); },
+            ad => { if (disposed) return; loaded = true; InterstitialAdDidLoad?.Invoke(); },
             error => InterstitialAdDidFailWithError?.Invoke(error));
 
         public void Show()

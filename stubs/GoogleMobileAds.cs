@@ -123,17 +123,19 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string unitId;
-        bool loaded;
+        bool loaded, destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public InterstitialAd(string adUnitId) { unitId = adUnitId; }
 
+        // A destroyed ad's result is dropped.
         public void LoadAd(AdRequest request) => AdInventory.Request(unitId,
-            ad => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
+            ad => { if (destroyed) return; loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
             message => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = message }));
 
         public bool IsLoaded() => loaded;
+        public void Destroy() { destroyed = true; loaded = false; }
 
         public void Show()
         {
