@@ -69,17 +69,17 @@ public class NativeAdsMethod : MonoBehaviour
                 if (!nativeAd.RegisterHeadlineTextGameObject(headlines))
                     Debug.Log("RegisterHeadlineTextGameObject Unsuccessfull");
             }
-            string bodytext1 = nativeAd.GetBodyText();
-            if (bodytext1 != null)
+            string body = nativeAd.GetBodyText();
+            if (body != null)
             {
-                bodyText.GetComponent<Text>().text = bodytext1;
+                bodyText.GetComponent<Text>().text = body;
                 if (!nativeAd.RegisterBodyTextGameObject(bodyText))
                     Debug.Log("RegisterBodyTextGameObject Unsuccessfull");
             }
-            string teText = nativeAd.GetCallToActionText();
-            if (teText != null)
+            string callToActionText = nativeAd.GetCallToActionText();
+            if (callToActionText != null)
             {
-                text.GetComponent<Text>().text = teText;
+                text.GetComponent<Text>().text = callToActionText;
                 if (!nativeAd.RegisterCallToActionGameObject(callToAction))
                     Debug.Log("RegisterCallToActionGameObject Unsuccessfull");
             }
