@@ -58,8 +58,7 @@ public class AdMobNative : MonoBehaviour
             this.unifiedNativeAdLoaded = false;
             string headlineText = this.nativeAd.GetHeadlineText();
             Texture2D iconTexture = this.nativeAd.GetIconTexture();
-            var images = new List<Texture2D>();
-            images = this.nativeAd.GetImageTextures();
+            List<Texture2D> images = this.nativeAd.GetImageTextures();
             string bodyText = this.nativeAd.GetBodyText();
             string callToActionText = this.nativeAd.GetCallToActionText();
             this.panel.SetActive(true); 
