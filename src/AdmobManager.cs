@@ -112,7 +112,7 @@ public class AdmobManager : MonoBehaviour
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
 
-            StartCoroutine(ShowRewardAdd1());
+            StartCoroutine(WaitAndShowRewardAd());
 
         }
     }
@@ -120,7 +120,7 @@ public class AdmobManager : MonoBehaviour
     void Update()
     {
     }
-    IEnumerator ShowRewardAdd1()
+    IEnumerator WaitAndShowRewardAd()
     {
 
         // Waits with no timeout until a video is loaded.
